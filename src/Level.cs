@@ -89,6 +89,9 @@ public class Level : MonoBehaviour {
 		if (Input.touchCount > 0) {
 			InputHelper.TouchDetection ();
 			side = InputHelper.Side;
+		} else {
+			InputHelper.KeyDetection ();
+			side = InputHelper.Side;
 		}
 
 		if (side == "Left" || side == "Right") {

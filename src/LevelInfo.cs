@@ -84,8 +84,8 @@ public class LevelInfo : Popup
         yield return null;
 
         var rect = mainPanel.GetComponent<RectTransform>();
-        // Starts two screen heights below centre; the ease runs from -2h to +2h, so at duration it
-        // sits at 2h, not 0.
+        // Starts two screen heights below centre; the ease runs from -2h by a distance of 2h, so at
+        // duration it sits at the centre.
         var startPosition = -Screen.height *2;
         var position = startPosition;
         const float duration = 0.5f;

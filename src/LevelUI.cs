@@ -19,7 +19,7 @@ public class LevelUI : UI
 
         if (_playerPrefs.Cheat)
         {
-            cheatLevelWin.image.enabled = cheatLevelWin.enabled = false;
+            cheatLevelWin.image.enabled = cheatLevelWin.enabled = true;
             cheatLevelWin.onClick.AddListener(() => { _gameManager.LevelWon(); });
         }
         else
