@@ -189,7 +189,7 @@ public static class Scenes
 		return go;
 	}
 
-	static GameObject Child(GameObject parent, string name)
+	public static GameObject Child(GameObject parent, string name)
 	{
 		GameObject go = new GameObject(name);
 		go.transform.SetParent(parent.transform);
@@ -204,7 +204,7 @@ public static class Scenes
 		return go;
 	}
 
-	static Button Button(GameObject parent, string name)
+	public static Button Button(GameObject parent, string name)
 	{
 		GameObject go = Child(parent, name);
 		Button button = go.AddComponent<Button>();
