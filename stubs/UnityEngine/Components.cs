@@ -13,8 +13,11 @@ namespace UnityEngine
 			get
 			{
 				foreach (GameObject go in Engine.objects)
-					if (go.activeInHierarchy && go.GetComponent<Camera>() != null && go.GetComponent<Camera>().enabled)
-						return go.GetComponent<Camera>();
+				{
+					Camera camera = go.activeInHierarchy ? go.GetComponent<Camera>() : null;
+					if (camera != null && camera.enabled)
+						return camera;
+				}
 				return null;
 			}
 		}

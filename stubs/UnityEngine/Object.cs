@@ -2,7 +2,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -71,8 +70,11 @@ namespace UnityEngine
 		public static T FindObjectOfType<T>() where T : Object
 		{
 			foreach (GameObject go in Engine.objects.ToArray())
-				if (go.activeInHierarchy && go.GetComponent<T>() != null)
-					return go.GetComponent<T>();
+			{
+				T found = go.activeInHierarchy ? go.GetComponent<T>() : null;
+				if (found != null)
+					return found;
+			}
 			return null;
 		}
 	}
