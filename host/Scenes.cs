@@ -23,7 +23,7 @@ public static class Scenes
 		}));
 		Engine.RegisterScene("Map", Scene(Map));
 		Engine.RegisterScene("Game", Scene(delegate { Level(false); }));
-		for (int i = 0; i < 48; i++)
+		for (int i = 0; i <= 48; i++)
 		{
 			bool tutorial = i == 0;
 			Engine.RegisterScene(i.ToString(), Scene(delegate { Level(tutorial); }));

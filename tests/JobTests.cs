@@ -97,8 +97,9 @@ public class JobTests
 		{
 			play.Prefs.Cheat = true;
 			play.Prefs.MaxLevel = 1;
-			play.Do("click startButton", "wait 1", "click 48");
-			Assert.DoesNotContain("can't be clicked", play.Log);
+			play.Do("click startButton", "wait 1", "click 48", "wait 1");
+			Assert.Equal("48", play.Scene);
+			Assert.Contains("levelDisplay: \"48\"", play.Screen);
 		}
 	}
 
