@@ -31,6 +31,10 @@ public class GameplayBackground : MonoBehaviour {
 		Level.onRotate += onRotate;
 	}
 
+	void OnDestroy () {
+		Level.onRotate -= onRotate;
+	}
+
 	/// <summary>
 	/// Indexes rightActive with the length of leftActive, so both arrays must be at least as long
 	/// as leftActive. Null entries are skipped.

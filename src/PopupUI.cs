@@ -32,9 +32,10 @@ public class PopupUI : Popup
         contentPanel.GetComponentInChildren<Text>().text = contentText;
         if (buttonText == string.Empty)
         {
-            // Both the button and its image are disabled so it neither shows nor takes clicks.
+            // The button, its image and its label are disabled so it neither shows nor takes clicks.
             confirmButton.enabled = false;
             confirmButton.GetComponent<Image>().enabled = false;
+            confirmButton.GetComponentInChildren<Text>().enabled = false;
         }
         else
         {

@@ -66,9 +66,10 @@ public class Tutorial_0 : MonoBehaviour
         InputHelper.InputLeftEnabled = false;
         InputHelper.InputRightEnabled = true;
 
-        // eulerAngles.z reads from 0 to 360. Left input is off, so only a right turn past 46 ends
-        // this loop, and then the angle snaps back to zero.
-        while (_level.RotatingGroup.eulerAngles.z <= 46)
+        // eulerAngles.z reads from 0 to 360 and a right turn lowers it, so the turn is read as the
+        // angle from z back to zero. Only a right turn past 46 ends this loop, and then the angle
+        // snaps back to zero.
+        while (Mathf.DeltaAngle(_level.RotatingGroup.eulerAngles.z, 0) <= 46)
         {
             yield return null;
         }
@@ -97,8 +98,9 @@ public class Tutorial_0 : MonoBehaviour
         InputHelper.InputLeftEnabled = true;
         InputHelper.InputRightEnabled = false;
 
-        // Waits for the left turn to reach 90, then pins z at exactly 90 to drop any overshoot.
-        while (_level.RotatingGroup.eulerAngles.z < 90)
+        // Waits for the left turn to reach 90 (a right turn reads below zero), then pins z at
+        // exactly 90 to drop any overshoot.
+        while (Mathf.DeltaAngle(0, _level.RotatingGroup.eulerAngles.z) < 90)
         {
             yield return null;
         }

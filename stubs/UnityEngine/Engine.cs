@@ -291,7 +291,12 @@ namespace UnityEngine
 					Activate(go, false);
 				go.destroyed = true;
 				foreach (Component c in go.components)
+				{
+					MonoBehaviour b = c as MonoBehaviour;
+					if (b != null && b.awoken)
+						Send(b, "OnDestroy", null);
 					c.destroyed = true;
+				}
 				foreach (Transform child in go.transform)
 					DestroyNow(child.gameObject);
 				if (go.transform.parent != null)

@@ -162,5 +162,12 @@ namespace UnityEngine
 		{
 			return t - (float)Math.Floor(t / length) * length;
 		}
+
+		/// <summary>The turn from current to target, from -180 to 180.</summary>
+		public static float DeltaAngle(float current, float target)
+		{
+			float delta = Repeat(target - current, 360f);
+			return delta > 180f ? delta - 360f : delta;
+		}
 	}
 }
